@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+
+namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge {
+    /// <summary>
+    /// Every value is quoted; embedded quotes and commas are not escaped.
+    /// </summary>
+    internal class MailMergeDataCSVExtractor : MailMergeDataExtractor {
+        public MailMergeDataCSVExtractor(IEnumerable<IMailMergeData> mailMergeDataList) : base(mailMergeDataList) { }
+
+        protected override string BuildFormattedData(IEnumerable<IMailMergeData> mailMergeDataList, IList<MailMergeFieldSetting> mailmergeFieldSettings) {
+            StringBuilder buff = new StringBuilder();
+            // Write column names...
+            string lineData = string.Empty;
+            foreach (MailMergeFieldSetting fieldSetting in mailmergeFieldSettings)
+                lineData = lineData + "\"" + fieldSetting.Header + "\",";
+            buff.AppendLine(lineData.Substring(0, lineData.Length - 1));
+
+            // Write fields...
+            foreach (IMailMergeData mailMergeData in mailMergeDataList) {
+                lineData = string.Empty;
+                foreach (MailMergeFieldSetting fieldSetting in mailmergeFieldSettings) {
+                    var tmp = mailMergeData;
+                    string data = string.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(tmp, null));
+
+                    // Always quote 
+                    data = "\"" + data + "\"";
+
+                    // Don't write empty string
+                    if (data != "\"\"")
+                        lineData += data;
+
+                    lineData = lineData + ",";
+                }
+                // Drops the trailing comma; with no field settings this throws.
+                buff.AppendLine(lineData.Substring(0, lineData.Length - 1));
+            }
+
+            return buff.ToString();
+        }
+    }
+}
