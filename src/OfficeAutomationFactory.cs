@@ -17,7 +17,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration
         {
             if (format == DataExportType.CSV)
                 return new MailMergeDataCSVExtractor(mailMergeDataList);
-            else if (format == DataExportType.TAB)
+            else if (format == DataExportType.Tab)
                 return new MailMergeDataTabDeliminated(mailMergeDataList);
             else if (format == DataExportType.HTML)
                 return new MailMergeDataHTMLTable(mailMergeDataList);
