@@ -213,6 +213,37 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.Tests
         }
 
         [Fact]
+        public void FoldersAndContactsAreWalkedFromTheFirstWithMoveNextAndCurrentAndAgainAfterReset()
+        {
+            SynchroniseCards sync = NewSync();
+            sync.CreateOutlookFolder("Trade");
+            sync.CreateOutlookFolder("Staff");
+            sync.AddCardToOutlook(Company(), "Trade");
+            sync.AddCardToOutlook(Person(), "Trade");
+
+            ExFolders folders = new ExMAPIFolder(_contacts).ExFolders;
+            Assert.True(folders.MoveNext());
+            IExFolder trade = (IExFolder)folders.Current;
+            Assert.Equal("Trade", trade.Name);
+            Assert.True(folders.MoveNext());
+            Assert.Equal("Staff", ((IExFolder)folders.Current).Name);
+            Assert.False(folders.MoveNext());
+            folders.Reset();
+            Assert.True(folders.MoveNext());
+            Assert.Equal("Trade", ((IExFolder)folders.Current).Name);
+
+            ExItems items = trade.ExItems;
+            Assert.True(items.MoveNext());
+            Assert.Equal("Acme Pty", ((IExContactItem)items.Current).CompanyName);
+            Assert.True(items.MoveNext());
+            Assert.Equal("Lee", ((IExContactItem)items.Current).LastName);
+            Assert.False(items.MoveNext());
+            items.Reset();
+            Assert.True(items.MoveNext());
+            Assert.Equal("Acme Pty", ((IExContactItem)items.Current).CompanyName);
+        }
+
+        [Fact]
         public void UpdateRecordIdToContactFillsOnlyTheMissingIds()
         {
             ExMAPIFolder folder = new ExMAPIFolder(_contacts);

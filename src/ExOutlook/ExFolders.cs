@@ -11,7 +11,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.ExOutlook
     public class ExFolders : IExFolders
     {
         private Folders _folders;
-        private int position;
+        private int position = -1;
         private List<ExFolder> _folderList;
         private MAPIFolder _MAPIfolder;
 
@@ -73,7 +73,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.ExOutlook
 
         public void Reset()
         {
-            position = 0;
+            position = -1;
         }
 
         public object Current

@@ -13,7 +13,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.ExOutlook
     {
         private readonly Items _items;
         private List<IExContactItem> _excontactItem; 
-        private int position;
+        private int position = -1;
          
         public ExItems(Items items)
         {
@@ -46,7 +46,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.ExOutlook
 
         public void Reset()
         {
-            position = 0;
+            position = -1;
         }
 
         public object Current

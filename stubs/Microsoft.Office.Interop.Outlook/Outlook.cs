@@ -103,7 +103,8 @@ namespace Microsoft.Office.Interop.Outlook
         string User1 { get; set; }
         string User2 { get; set; }
         string User3 { get; set; }
-        string WebPage { get; set; }        void Save();
+        string WebPage { get; set; }
+        void Save();
     }
 
     public interface ContactItem : _ContactItem

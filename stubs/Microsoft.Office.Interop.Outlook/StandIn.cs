@@ -186,5 +186,6 @@ namespace Microsoft.Office.Interop.Outlook
         public string User1 { get; set; }
         public string User2 { get; set; }
         public string User3 { get; set; }
-        public string WebPage { get; set; }    }
+        public string WebPage { get; set; }
+    }
 }
