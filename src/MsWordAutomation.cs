@@ -292,30 +292,36 @@ namespace VALNEVIK.Huxley.MsOffice.Integration
                 oDoc.MailMerge.MailAddressFieldName = mailMergeSetting.TargetEmailAddress;
             }
 
-            // The main document type value is passed as the data source type argument.
-            object mmDataSourceType = docType;
-            // An empty or null connection string is passed as Missing, so Word uses its default
-            // connection for the data file.
-            object connString = String.IsNullOrEmpty(connectionString) ? oMissing : connectionString;
+            try
+            {
+                // A text data file is opened with the "other" data source subtype, whatever the main
+                // document type.
+                object mmDataSourceType = Word.WdMergeSubType.wdMergeSubTypeOther;
+                // An empty or null connection string is passed as Missing, so Word uses its default
+                // connection for the data file.
+                object connString = String.IsNullOrEmpty(connectionString) ? oMissing : connectionString;
 
-            // The fourth argument is true, which opens the data source read-only.
-            oDoc.MailMerge.OpenDataSource(dataFileName, ref oMissing, ref oMissing, ref oTrue,
-                ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
-                ref oMissing, ref connString, ref oMissing, ref oMissing, ref oMissing, ref mmDataSourceType);
+                // The fourth argument is true, which opens the data source read-only.
+                oDoc.MailMerge.OpenDataSource(dataFileName, ref oMissing, ref oMissing, ref oTrue,
+                    ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
+                    ref oMissing, ref connString, ref oMissing, ref oMissing, ref oMissing, ref mmDataSourceType);
          
-            // Word is made visible but minimized and kept off the taskbar while the merge runs;
-            // the after-merge handler turns the taskbar entry back on.
-            _wordApp.ShowWindowsInTaskbar = false;
-            _wordApp.WindowState = Word.WdWindowState.wdWindowStateMinimize;
-            _wordApp.Visible = true;
-            oDoc.MailMerge.Execute(ref oMissing);
+                // Word is made visible but minimized and kept off the taskbar while the merge runs;
+                // the after-merge handler turns the taskbar entry back on.
+                _wordApp.ShowWindowsInTaskbar = false;
+                _wordApp.WindowState = Word.WdWindowState.wdWindowStateMinimize;
+                _wordApp.Visible = true;
+                oDoc.MailMerge.Execute(ref oMissing);
 
-            Thread.Sleep(DEFAULT_SLEEP_TIME_MS);
-
-            // Restores the printer that was active before this merge whenever a printer merge
-            // changed it.
-            if (_wordApp.ActivePrinter != printerName)
-                _wordApp.ActivePrinter = printerName;
+                Thread.Sleep(DEFAULT_SLEEP_TIME_MS);
+            }
+            finally
+            {
+                // Restores the printer that was active before this merge whenever a printer merge
+                // changed it, even when the merge fails.
+                if (_wordApp.ActivePrinter != printerName)
+                    _wordApp.ActivePrinter = printerName;
+            }
         }        
 
         /// <summary>

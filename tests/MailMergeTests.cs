@@ -36,9 +36,11 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.Tests
             return string.Join(Environment.NewLine, lines) + Environment.NewLine;
         }
 
-        private static string Export(DataExportType format)
+        private static readonly Member[] Quoted = { new Member { Name = "Ann \"Jo\" Lee", Note = "1 Main St\r\nSydney" } };
+
+        private static string Export(DataExportType format, Member[] members = null)
         {
-            return OfficeAutomationFactory.CreateDataExtractor(format, Members).GetFormattedData();
+            return OfficeAutomationFactory.CreateDataExtractor(format, members ?? Members).GetFormattedData();
         }
 
         [Fact]
@@ -48,6 +50,9 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.Tests
                 "\"Full Name\",\"Joined\",\"Note\"",
                 "\"Ann Lee\",\"2020-03-01\",\"a\tb\"",
                 "\"Bob\",\"2021-12-31\","), Export(DataExportType.CSV));
+            Assert.Equal(Lines(
+                "\"Full Name\",\"Joined\",\"Note\"",
+                "\"Ann \"\"Jo\"\" Lee\",\"0001-01-01\",\"1 Main St\r\nSydney\""), Export(DataExportType.CSV, Quoted));
         }
 
         [Fact]
@@ -57,6 +62,9 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.Tests
                 "Full Name\tJoined\tNote",
                 "Ann Lee\t2020-03-01\t\"a\tb\"",
                 "Bob\t2021-12-31\t"), Export(DataExportType.Tab));
+            Assert.Equal(Lines(
+                "Full Name\tJoined\tNote",
+                "\"Ann \"\"Jo\"\" Lee\"\t0001-01-01\t\"1 Main St\r\nSydney\""), Export(DataExportType.Tab, Quoted));
             Assert.Equal(Lines(
                 "<HTML><HEAD><TITLE>Personalised Letters</TITLE></HEAD><BODY><TABLE>",
                 "<TR><TD><B>Full Name</B></TD><TD><B>Joined</B></TD><TD><B>Note</B></TD></TR>",

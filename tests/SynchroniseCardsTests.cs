@@ -102,6 +102,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.Tests
             sync.AddCardToOutlook(Company(), Folder);
             sync.AddCardToOutlook(Person(), Folder);
             sync.AddCardToOutlook(new Card { Id = 20, Identifier = "*None", CompanyName = "Default Ltd" }, Folder);
+            sync.AddCardToOutlook(new Card { Id = 40, Identifier = "C-40", CompanyName = "Acme Pty" }, Folder);
 
             Assert.Equal("Acme Pty", sync.GetContactItem(new Card { Id = 7, CompanyName = "Other" }, Folder).CompanyName);
             Assert.Equal("Lee", sync.GetContactItem(new Card { Id = 99, Identifier = "P-12", CompanyName = "Other" }, Folder).LastName);
@@ -109,6 +110,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.Tests
             Assert.Equal("12", sync.GetContactItem(new Card { Id = 97, Identifier = "x", IsIndividual = true, Name = "Lee", Name2 = "Ann" }, Folder).CustomerID);
             Assert.Null(sync.GetContactItem(new Card { Id = 96, Identifier = "y", IsIndividual = true, Name = "No", Name2 = "One", CompanyName = "Acme Pty" }, Folder));
             Assert.Equal("7", sync.GetContactItem(new Card { Id = 95, Identifier = "z", CompanyName = "Acme Pty" }, Folder).CustomerID);
+            Assert.Equal("40", sync.GetContactItem(new Card { Id = 40, Identifier = "w", CompanyName = "Acme Pty" }, Folder).CustomerID);
         }
 
         [Fact]

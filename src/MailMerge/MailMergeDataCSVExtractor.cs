@@ -4,7 +4,7 @@ using System.Text;
 
 namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge {
     /// <summary>
-    /// Every value is quoted; embedded quotes and commas are not escaped.
+    /// Every value is quoted, and a quote inside a value is doubled.
     /// </summary>
     internal class MailMergeDataCSVExtractor : MailMergeDataExtractor {
         public MailMergeDataCSVExtractor(IEnumerable<IMailMergeData> mailMergeDataList) : base(mailMergeDataList) { }
@@ -24,8 +24,8 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge {
                     var tmp = mailMergeData;
                     string data = string.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(tmp, null));
 
-                    // Always quote 
-                    data = "\"" + data + "\"";
+                    // Always quote, doubling embedded quotes
+                    data = "\"" + data.Replace("\"", "\"\"") + "\"";
 
                     // Don't write empty string
                     if (data != "\"\"")

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
+using System.Net;
 using System.Reflection;
 using System.Text;
 
 namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge {
     /// <summary>
-    /// Writes one HTML table: a bold header row, then one row per record, with values inserted
-    /// unescaped.
+    /// Writes one HTML table: a bold header row, then one row per record, with values HTML-encoded.
     /// </summary>
     internal class MailMergeDataHTMLTable : MailMergeDataExtractor {
         public MailMergeDataHTMLTable(IEnumerable<IMailMergeData> mailMergeDataList) : base(mailMergeDataList) { }
@@ -28,7 +28,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge {
                     // FormatString is the "{0:...}" pattern built by the base class; a null
                     // property value formats as an empty string.
                     string data = string.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(tmp, null));
-                    lineData = lineData + "<TD>" + data + "</TD>";
+                    lineData = lineData + "<TD>" + WebUtility.HtmlEncode(data) + "</TD>";
                 }
                 buff.AppendLine("<TR>" + lineData + "</TR>");
             }

@@ -32,9 +32,10 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge
                     var tmp = mailMergeData;
                     string data = string.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(tmp, null));
             
-                    // If data contains a tab then add quotes "" on each side of data
-                    if (data.Contains('\t'))
-                        data = "\"" + data + "\"";
+                    // If data contains a tab, line break or quote then add quotes "" on each side of data
+                    // and double its quotes
+                    if (data.IndexOfAny(new[] { '\t', '\r', '\n', '"' }) >= 0)
+                        data = "\"" + data.Replace("\"", "\"\"") + "\"";
 
                     lineData += data;
                     lineData = lineData + "\t";

@@ -14,10 +14,11 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge {
             MailMergeDataExtractor mailMergeDataExtractor = new MailMergeDataCSVExtractor(mailMergeData);
 
             string dataFile = mailMergeDataExtractor.ExportToTempDataFile();
+            MsWordAutomation msWordAutomation = null;
 
             try {
                 // Create Word Document automation object...
-                MsWordAutomation msWordAutomation = new MsWordAutomation(false);
+                msWordAutomation = new MsWordAutomation(false);
                 msWordAutomation.PerformTextDataSourceMailmerge(dataFile, string.Empty, mailMergeSetting);
 
                 // Delete data file...
@@ -46,7 +47,16 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge {
                 msWordAutomation.Dispose();
             } catch {
                 // Any automation failure is replaced by this code and the inner exception is
-                // dropped; Dispose is skipped on that path.
+                // dropped; Word is quit and the data file deleted first.
+                if (msWordAutomation != null) {
+                    msWordAutomation.QuitOnDispose = true;
+                    msWordAutomation.Dispose();
+                }
+                try {
+                    File.Delete(dataFile);
+                } catch {
+                    /* Ignore and delete files on tidy up... */
+                }
                 throw new HuxleyApplicationException(ExceptionCodes.HUX60001);
             }
 

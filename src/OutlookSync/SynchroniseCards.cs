@@ -646,9 +646,9 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.OutlookSync
 			ExContactItem outlookContactItem = null;
 			if (card != null)
 			{
-				// Candidates are tried in collection order and each contact is tested against all
-				// four rules before the next one, so an earlier contact that matches only by name
-				// or company wins over a later one whose CustomerID matches exactly.
+				// Candidates are tried in collection order; a contact matching by CustomerID or
+				// Identifier is taken at once, and the first one matching only by name or company is
+				// kept in case no later contact matches by CustomerID or Identifier.
 				foreach (ExContactItem oItems in exItems.OfType<ExContactItem>())
 				{
 					if (oItems.CustomerID == Convert.ToString(card.Id))
@@ -665,18 +665,16 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.OutlookSync
 						outlookContactItem = oItems;
 						break;
 					}
-					if (card.IsIndividual && oItems.LastName == card.Name && oItems.FirstName == card.Name2)
+					if (outlookContactItem == null && card.IsIndividual && oItems.LastName == card.Name && oItems.FirstName == card.Name2)
 					{
 						//found by Name
 						outlookContactItem = oItems;
-						break;
 					}
 					// A non-individual card matches any contact with the same company name,
 					// including one with no company when both sides are null.
-					if (!card.IsIndividual && oItems.CompanyName == card.CompanyName)
+					if (outlookContactItem == null && !card.IsIndividual && oItems.CompanyName == card.CompanyName)
 					{
 						outlookContactItem = oItems;
-						break;
 					}
 				}
 			}

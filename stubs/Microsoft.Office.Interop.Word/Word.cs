@@ -124,5 +124,6 @@ namespace Microsoft.Office.Interop.Word
     public enum WdWindowState { wdWindowStateMinimize }
     public enum WdMailMergeMailFormat { wdMailFormatHTML }
     public enum WdMailMergeMainDocType { wdFormLetters, wdMailingLabels, wdEnvelopes, wdEMail }
+    public enum WdMergeSubType { wdMergeSubTypeOther }
     public enum WdMailMergeDestination { wdSendToNewDocument, wdSendToPrinter, wdSendToEmail }
 }
