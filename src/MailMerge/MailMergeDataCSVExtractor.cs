@@ -21,8 +21,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge {
             foreach (IMailMergeData mailMergeData in mailMergeDataList) {
                 lineData = string.Empty;
                 foreach (MailMergeFieldSetting fieldSetting in mailmergeFieldSettings) {
-                    var tmp = mailMergeData;
-                    string data = string.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(tmp, null));
+                    string data = string.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(mailMergeData, null));
 
                     // Always quote, doubling embedded quotes
                     data = "\"" + data.Replace("\"", "\"\"") + "\"";

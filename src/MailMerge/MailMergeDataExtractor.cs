@@ -5,12 +5,11 @@ using System.Linq;
 using System.Reflection;
 
 namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge {
-    // internal class
+    /// <summary>
+    /// Holds one exported column: the property to read, its header, the composite format
+    /// pattern and the padding width.
+    /// </summary>
     internal class MailMergeFieldSetting {
-        /// <summary>
-        /// Holds one exported column: the property to read, its header, the composite format
-        /// pattern and the padding width.
-        /// </summary>
         public MailMergeFieldSetting() : this(null, string.Empty, string.Empty, 0) { }
         public MailMergeFieldSetting(PropertyInfo pi, string header, string formatString) : this(pi, header, formatString, 0) { }
 
@@ -83,13 +82,12 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge {
                     formatAttribute = attributes[0] as MailMergeFieldFormatAttribute;
 
                 if (formatAttribute != null && !formatAttribute.Exclude) {
-                    string header = string.Format("{0}", (!string.IsNullOrEmpty(formatAttribute.Label) ? formatAttribute.Label : pi.Name));
+                    string header = !string.IsNullOrEmpty(formatAttribute.Label) ? formatAttribute.Label : pi.Name;
                     // A format "dd/MM/yyyy" becomes "{0:dd/MM/yyyy}"; the doubled braces stay
                     // literal.
                     string formatString = !string.IsNullOrEmpty(formatAttribute.FormatString) ? string.Format("{{0:{0}}}", formatAttribute.FormatString) : "{0}";
-                    var fieldWidth = formatAttribute.FieldWidth;
-                    
-                    mailMergeFieldSettings.Add(new MailMergeFieldSetting(pi, header, formatString, fieldWidth));
+
+                    mailMergeFieldSettings.Add(new MailMergeFieldSetting(pi, header, formatString, formatAttribute.FieldWidth));
                 }
             }
 

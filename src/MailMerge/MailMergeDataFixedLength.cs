@@ -29,8 +29,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge
                 lineData = string.Empty;
                 foreach (MailMergeFieldSetting fieldSetting in mailmergeFieldSettings)
                 {
-                    var tmp = mailMergeData;
-                    string data = String.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(tmp, null));
+                    string data = String.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(mailMergeData, null));
                     lineData += data.PadRight(fieldSetting.FieldWidth);
                 }
                 buff.AppendLine(lineData);

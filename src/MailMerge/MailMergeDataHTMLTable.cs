@@ -24,10 +24,9 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge {
             foreach (IMailMergeData mailMergeData in mailMergeDataList) {
                 lineData = string.Empty;
                 foreach (MailMergeFieldSetting fieldSetting in mailmergeFieldSettings) {
-                    var tmp = mailMergeData;
                     // FormatString is the "{0:...}" pattern built by the base class; a null
                     // property value formats as an empty string.
-                    string data = string.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(tmp, null));
+                    string data = string.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(mailMergeData, null));
                     lineData = lineData + "<TD>" + WebUtility.HtmlEncode(data) + "</TD>";
                 }
                 buff.AppendLine("<TR>" + lineData + "</TR>");

@@ -29,8 +29,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge
                 lineData = string.Empty;
                 foreach (MailMergeFieldSetting fieldSetting in mailmergeFieldSettings)
                 {
-                    var tmp = mailMergeData;
-                    string data = string.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(tmp, null));
+                    string data = string.Format(fieldSetting.FormatString, fieldSetting.PropertyInfo.GetValue(mailMergeData, null));
             
                     // If data contains a tab, line break or quote then add quotes "" on each side of data
                     // and double its quotes

@@ -56,16 +56,9 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.MailMerge
         {
         }
 
-        /// <summary>
-        /// Chains to the four-argument constructor with width 0, so the assignments below repeat
-        /// the same values.
-        /// </summary>
         public MailMergeFieldFormatAttribute(string label, string formatString, bool exclude)
             : this(label, formatString, exclude, 0)
         {
-            Label = label;
-            FormatString = formatString;
-            Exclude = exclude;
         }
 
         public MailMergeFieldFormatAttribute(string label, string formatString, bool exclude, int fieldWidth)
