@@ -31,7 +31,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.OutlookSync
 		private IUserPropertyString _userSetting3;
 		private IIntEmployeePayrollDetailsService _employeePayrollDetailsService = null;
 		private IIntEmploymentClassificationService _employmentClassificationService = null;
-		private ITagService _iIntTagServce;
+		private ITagService _intTagService;
 		private readonly IUIProductProfile _profile;
 
 		#endregion private Variables
@@ -210,12 +210,11 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.OutlookSync
 			string concattag = string.Empty;
 			// Only system tags become categories; tag ids on the card that match no system tag are
 			// skipped silently.
-			IEnumerable<ITag> systemTag = _iIntTagServce.GetAllItems().Where(x => x.IsSystem);
-			// _iIntTagServce must be set through IntTagService before this runs, or GetAllItems is
+			IEnumerable<ITag> systemTag = _intTagService.GetAllItems().Where(x => x.IsSystem);
+			// _intTagService must be set through IntTagService before this runs, or GetAllItems is
 			// called on null.
-			foreach (int adtag in card.Tags)
+			foreach (int id in card.Tags)
 			{
-				int id = adtag;
 				ITag tag = systemTag.Where(x => x.Id == id).FirstOrDefault();
 				if (tag != null)
 				{
@@ -649,32 +648,32 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.OutlookSync
 				// Candidates are tried in collection order; a contact matching by CustomerID or
 				// Identifier is taken at once, and the first one matching only by name or company is
 				// kept in case no later contact matches by CustomerID or Identifier.
-				foreach (ExContactItem oItems in exItems.OfType<ExContactItem>())
+				foreach (ExContactItem oItem in exItems.OfType<ExContactItem>())
 				{
-					if (oItems.CustomerID == Convert.ToString(card.Id))
+					if (oItem.CustomerID == Convert.ToString(card.Id))
 					{
 						//found by ID
-						outlookContactItem = oItems;
+						outlookContactItem = oItem;
 						break;
 					}
 					// A contact still holding DefaultCardIdentifier in User1 is never matched by
 					// identifier, since many contacts can share that default value.
-					if (oItems.User1 == card.Identifier && oItems.User1 != DefaultCardIdentifier)
+					if (oItem.User1 == card.Identifier && oItem.User1 != DefaultCardIdentifier)
 					{
 						// found by Identifier
-						outlookContactItem = oItems;
+						outlookContactItem = oItem;
 						break;
 					}
-					if (outlookContactItem == null && card.IsIndividual && oItems.LastName == card.Name && oItems.FirstName == card.Name2)
+					if (outlookContactItem == null && card.IsIndividual && oItem.LastName == card.Name && oItem.FirstName == card.Name2)
 					{
 						//found by Name
-						outlookContactItem = oItems;
+						outlookContactItem = oItem;
 					}
 					// A non-individual card matches any contact with the same company name,
 					// including one with no company when both sides are null.
-					if (outlookContactItem == null && !card.IsIndividual && oItems.CompanyName == card.CompanyName)
+					if (outlookContactItem == null && !card.IsIndividual && oItem.CompanyName == card.CompanyName)
 					{
-						outlookContactItem = oItems;
+						outlookContactItem = oItem;
 					}
 				}
 			}
@@ -981,7 +980,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.OutlookSync
 		{
 			set
 			{
-				_iIntTagServce = value;
+				_intTagService = value;
 			}
 		}
 
