@@ -1,3 +1,4 @@
+using System.Threading;
 using Microsoft.Office.Interop.Outlook; 
 
 namespace VALNEVIK.Huxley.MsOffice.Integration.ExOutlook
@@ -33,7 +34,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.ExOutlook
         public ExItems ExItems
         {
             get { 
-                using (new OutlookWindowActivator(_folder.Application, 5000, -1))
+                using (new OutlookWindowActivator(_folder.Application, 5000, Timeout.Infinite))
                 {          
                     return new ExItems(_folder.Items);
                 }

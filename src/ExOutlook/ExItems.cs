@@ -63,7 +63,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.ExOutlook
             if (Type == ExOlItemType.olContactItem)
             {
                 // The item is not saved here. Callers must set its fields and call Save.
-                ContactItem item = ((ContactItem) (_items.Add(OlItemType.olContactItem)));
+                ContactItem item = (ContactItem)_items.Add(OlItemType.olContactItem);
                 initialise();
                 return new ExContactItem(item);
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices; 
+using System.Threading;
 using Microsoft.Office.Interop.Outlook;
 
 namespace VALNEVIK.Huxley.MsOffice.Integration.ExOutlook
@@ -43,7 +44,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.ExOutlook
         {                     
             get
             {
-                using (new OutlookWindowActivator(_mapiFolder.Application, 5000, -1))
+                using (new OutlookWindowActivator(_mapiFolder.Application, 5000, Timeout.Infinite))
                 {                    
                     return new ExItems(_mapiFolder.Items);
                 }                

@@ -37,7 +37,7 @@ namespace VALNEVIK.Huxley.MsOffice.Integration.ExOutlook
         /// To fix this the <see cref="Outlook.Application"/> instance created by Huxley is kept and a timer associated with it is created.
         /// The callback <see cref="Activate"/> method of that timer will activate the Email Dialog.
         /// </remarks>
-        public OutlookWindowActivator(Outlook.Application outlookApplication, int dueTime = DefaultDueTime, int repeatInterval = -1)
+        public OutlookWindowActivator(Outlook.Application outlookApplication, int dueTime = DefaultDueTime, int repeatInterval = Timeout.Infinite)
         {
             _outlookApplication = outlookApplication;
             // The TimerCallback delegate is specified when the timer is constructed, and cannot be changed.
